@@ -7,7 +7,7 @@ namespace MagicArrow.Repository
 {
     public class BaseRepository
     {
-        public const string Urlbase = "https://api.game-services.example/";
+        public static string Urlbase { get { return System.Environment.GetEnvironmentVariable("MAGICARROW_API_URL") ?? "https://api.game-services.example/"; } }
         /// <summary>
         /// Wait for response of web server timeout 10 second
         /// </summary>

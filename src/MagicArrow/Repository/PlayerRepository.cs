@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Runtime.Serialization.Formatters.Binary;
+using MagicArrow.Common.Helper;
 using MagicArrow.Domain;
 using MagicArrow.Repository.DTO;
 

@@ -1,4 +1,4 @@
-using MagicArrow.Common.Tile;
+using static MagicArrow.Common.Tile;
 using UnityEngine;
 
 namespace MagicArrow.Common.Helper

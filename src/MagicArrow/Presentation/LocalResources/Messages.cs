@@ -1,6 +1,4 @@
 using MagicArrow.Common;
-using MagicArrow.Common.Bll;
-using Utility;
 
 namespace MagicArrow.Presentation.LocalResources
 {

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using MagicArrow.Domain;
-using MagicArrow.Domain.Persistence;
 
 namespace MagicArrow.Presentation.UI
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using MagicArrow.Common;
-using MagicArrow.Gateway;
 using UnityEngine;
 using UnityEngine.Advertisements;
 using UnityEngine.Events;

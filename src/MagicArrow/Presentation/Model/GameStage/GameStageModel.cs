@@ -1,3 +1,4 @@
+using MagicArrow.Common;
 using MagicArrow.Domain;
 using System;
 using UnityEngine;

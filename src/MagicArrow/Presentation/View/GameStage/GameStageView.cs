@@ -1,10 +1,8 @@
 using System;
 using MagicArrow.Presentation.Model.GameStage;
-using MagicArrow.Presentation.UI.GameStage;
 using MagicArrow.Common;
 using MagicArrow.Presentation.LocalResources;
 using UnityEngine.Advertisements;
-using MagicArrow.Interface;
 using MagicArrow.Domain;
 using UnityEngine;
 using UnityEngine.UI;

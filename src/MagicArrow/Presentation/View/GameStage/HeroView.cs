@@ -1,4 +1,5 @@
 using System;
+using MagicArrow.Common;
 using UnityEngine;
 
 namespace MagicArrow.Presentation.View.GameStage
