@@ -108,7 +108,7 @@ public sealed class Host : IDisposable
     }
 
     /// <summary>NAME, or NAME#N for the Nth visible object of that name.</summary>
-    private static GameObject Find(string name)
+    public static GameObject Find(string name)
     {
         string[] parts = name.Split('#');
         int index = parts.Length > 1 ? int.Parse(parts[1]) - 1 : 0;
