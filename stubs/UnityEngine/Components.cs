@@ -18,7 +18,6 @@ namespace UnityEngine
         public Vector2 position
         {
             get { return transform.position; }
-            set { MovePosition(value); }
         }
 
         public void MovePosition(Vector2 target)
@@ -29,19 +28,17 @@ namespace UnityEngine
 
     public struct RaycastHit2D
     {
+        internal float fraction;
+
         /// <summary>Null when nothing was hit.</summary>
         public Transform transform { get; internal set; }
-        public BoxCollider2D collider { get; internal set; }
-        public float fraction { get; internal set; }
     }
 
     public static class Physics2D
     {
-        public const int AllLayers = ~0;
-
         public static RaycastHit2D Linecast(Vector2 start, Vector2 end)
         {
-            return Linecast(start, end, AllLayers);
+            return Linecast(start, end, ~0);
         }
 
         /// <summary>
@@ -65,7 +62,7 @@ namespace UnityEngine
                     Vector2 half = new Vector2(Math.Abs(box.size.x * scale.x) / 2, Math.Abs(box.size.y * scale.y) / 2);
                     float? enter = Enter(start, end, center, half);
                     if (enter.HasValue && enter.Value < nearest.fraction)
-                        nearest = new RaycastHit2D { transform = go.transform, collider = box, fraction = enter.Value };
+                        nearest = new RaycastHit2D { transform = go.transform, fraction = enter.Value };
                 }
             }
             return nearest;

@@ -24,9 +24,6 @@ namespace UnityEngine
         /// <summary>Where scene changes, log lines and ads are printed.</summary>
         public static TextWriter Out = Console.Out;
 
-        /// <summary>Errors logged and exceptions thrown by the scripts since the last Reset.</summary>
-        public static readonly List<string> Errors = new List<string>();
-
         /// <summary>Script execution order: lower runs Awake first; scripts not listed have 0.</summary>
         public static readonly Dictionary<Type, int> ExecutionOrder = new Dictionary<Type, int>();
 
@@ -59,7 +56,6 @@ namespace UnityEngine
             destroys.Clear();
             pendingAwake.Clear();
             scenes.Clear();
-            Errors.Clear();
             frame = 0;
             sceneToLoad = null;
             ActiveScene = null;
@@ -344,7 +340,6 @@ namespace UnityEngine
             catch (Exception e)
             {
                 Exception inner = e is TargetInvocationException && e.InnerException != null ? e.InnerException : e;
-                Errors.Add(inner.ToString());
                 Out.WriteLine("[exception] " + inner);
             }
         }

@@ -18,7 +18,6 @@ namespace UnityEngine
 
         public static void LogError(object message)
         {
-            Engine.Errors.Add(Convert.ToString(message));
             Engine.Out.WriteLine("[error] " + message);
         }
 
