@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using MagicArrow.Common;
+using MagicArrow.Common.Helper;
 using MagicArrow.Domain;
 using MagicArrow.Repository;
 using UnityEngine;
@@ -92,12 +93,11 @@ namespace MagicArrow.Tests
             Tile.TileType heading = board[(row, col)].tileType;
             while (true)
             {
-                int dRow = heading.ToString().Contains("Up") ? 1 : heading.ToString().Contains("Down") ? -1 : 0;
-                int dCol = heading.ToString().Contains("Right") ? 1 : heading.ToString().Contains("Left") ? -1 : 0;
+                Vector3 step = heading.CreateVectorByDirection();
                 do
                 {
-                    row += dRow;
-                    col += dCol;
+                    row += (int)step.y;
+                    col += (int)step.x;
                 } while (hit.Contains((row, col)));
                 if (!board.TryGetValue((row, col), out Tile tile))
                     return hit;
