@@ -31,7 +31,10 @@ public sealed class Host : IDisposable
         this.output = output;
         Engine.Reset();
         Engine.Out = output;
-        Environment.SetEnvironmentVariable("MAGICARROW_API_URL", service.Start());
+        string serviceFile = Environment.GetEnvironmentVariable("MAGICARROW_SERVICE_FILE");
+        if (string.IsNullOrEmpty(serviceFile))
+            serviceFile = Path.Combine(Application.persistentDataPath, "service.json");
+        Environment.SetEnvironmentVariable("MAGICARROW_API_URL", service.Start(serviceFile));
         Scenes.Register();
         Engine.LoadScene(GlobalSettings.SceneHomeName);
         Engine.Step();

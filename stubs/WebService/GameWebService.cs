@@ -1,6 +1,6 @@
 // Stand-in for the game's web service: the four endpoints that the repositories call, taking and
-// answering JSON in the shapes they send and read, with accounts and progress kept in memory, on
-// 127.0.0.1.
+// answering JSON in the shapes they send and read, with accounts and progress kept in a JSON file
+// that it reads on start and writes after each change, on 127.0.0.1.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -24,13 +24,22 @@ namespace GameService
         }
 
         private readonly HttpListener listener = new HttpListener();
-        private readonly Dictionary<string, Account> accounts = new Dictionary<string, Account>();
-        private readonly Dictionary<string, Dictionary<int, JObject>> progressByToken = new Dictionary<string, Dictionary<int, JObject>>();
+        private Dictionary<string, Account> accounts = new Dictionary<string, Account>();
+        private Dictionary<string, Dictionary<int, JObject>> progressByToken = new Dictionary<string, Dictionary<int, JObject>>();
         private long lastPlayerLevelId;
+        private string file;
 
-        /// <summary>Serves on a free port of 127.0.0.1; returns the base URL, ending with '/'.</summary>
-        public string Start()
+        /// <summary>Loads the file when it exists and serves on a free port of 127.0.0.1; returns the base URL, ending with '/'.</summary>
+        public string Start(string file)
         {
+            this.file = file;
+            if (File.Exists(file))
+            {
+                JObject saved = JObject.Parse(File.ReadAllText(file));
+                accounts = saved["Accounts"].ToObject<Dictionary<string, Account>>();
+                progressByToken = saved["ProgressByToken"].ToObject<Dictionary<string, Dictionary<int, JObject>>>();
+                lastPlayerLevelId = (long)saved["LastPlayerLevelId"];
+            }
             var probe = new TcpListener(IPAddress.Loopback, 0);
             probe.Start();
             int port = ((IPEndPoint)probe.LocalEndpoint).Port;
@@ -100,6 +109,11 @@ namespace GameService
             context.Response.Close();
         }
 
+        private void Save()
+        {
+            File.WriteAllText(file, JsonConvert.SerializeObject(new { Accounts = accounts, ProgressByToken = progressByToken, LastPlayerLevelId = lastPlayerLevelId }, Formatting.Indented));
+        }
+
         private static JObject Refusal(string message, ref int status, int refusalStatus)
         {
             status = refusalStatus;
@@ -116,6 +130,7 @@ namespace GameService
             var account = new Account { Password = (string)request["Pwd"], NickName = (string)request["NickName"], Token = Guid.NewGuid().ToString("N") };
             accounts[email] = account;
             progressByToken[account.Token] = new Dictionary<int, JObject>();
+            Save();
             return new JObject { ["Email"] = email, ["Token"] = account.Token };
         }
 
@@ -158,6 +173,7 @@ namespace GameService
                 saved["PendingSynchronization"] = false;
                 progress[idLevel] = saved;
             }
+            Save();
             string nickName = accounts.Values.First(a => a.Token == token).NickName;
             return PlayerAnswer(token, nickName);
         }
@@ -169,6 +185,7 @@ namespace GameService
             if (!progressByToken.TryGetValue(token, out Dictionary<int, JObject> progress))
                 return Refusal("Unknown token", ref status, 401);
             progress.Clear();
+            Save();
             return new JObject();
         }
     }
