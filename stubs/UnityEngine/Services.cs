@@ -126,10 +126,10 @@ namespace UnityEngine
             return touch.Value;
         }
 
-        /// <summary>Host: a touch at this screen position during the next frame.</summary>
+        /// <summary>Host: a tap, a touch at this screen position that ends during the next frame.</summary>
         public static void Feed(Vector2 screenPosition)
         {
-            touch = new Touch { position = screenPosition };
+            touch = new Touch { position = screenPosition, phase = TouchPhase.Ended };
         }
 
         internal static void Clear()

@@ -167,8 +167,15 @@ namespace UnityEngine
         Portrait
     }
 
+    public enum TouchPhase
+    {
+        Began,
+        Ended
+    }
+
     public struct Touch
     {
         public Vector2 position { get; set; }
+        public TouchPhase phase { get; set; }
     }
 }

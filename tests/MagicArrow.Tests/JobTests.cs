@@ -44,7 +44,7 @@ namespace MagicArrow.Tests
 
                 Player saved = game.Repository.LoadPlayer();
                 Assert.False(string.IsNullOrEmpty(saved.Token));
-                Assert.NotNull(game.ServicePlayer());
+                Assert.DoesNotContain(SystemInfo.deviceUniqueIdentifier, game.ServicePlayer().NickName);
             }
         }
 
@@ -68,6 +68,12 @@ namespace MagicArrow.Tests
                 game.Run("click ButtonNextPage");
                 Assert.Equal(2, SceneParameter.instance.GetValue("PageIndexSelected"));
                 Assert.All(Enumerable.Range(1, 15), i => Assert.False(game.Find<Button>("ButtonLevel(Clone)#" + i).interactable));
+
+                // Home again: the values handed between scenes are kept.
+                game.Run("click ButtonReturn", "wait 2");
+                Assert.Equal("Main", Engine.ActiveScene);
+                Assert.True(SceneParameter.instance != null);
+                Assert.Equal(2, SceneParameter.instance.GetValue("PageIndexSelected"));
             }
         }
 

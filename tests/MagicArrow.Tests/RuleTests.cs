@@ -19,16 +19,17 @@ namespace MagicArrow.Tests
         private class CountingAccountRepository : IAccountRepository
         {
             public int Logins;
+            public Account.LoginResult LoginAnswer = new Account.LoginResult();
 
             public Account.RegisterAccountResult RegisterAccount(Account account)
             {
-                return new Account.RegisterAccountResult();
+                return new Account.RegisterAccountResult { AccountRegistered = true, Token = "registered" };
             }
 
             public Account.LoginResult Login(string email, string password)
             {
                 Logins++;
-                return new Account.LoginResult();
+                return LoginAnswer;
             }
         }
 
@@ -98,6 +99,18 @@ namespace MagicArrow.Tests
         }
 
         [Fact]
+        public void AutomaticLoginRegistersTheDeviceWhenTheLoginAnswersNothing()
+        {
+            var repository = new CountingAccountRepository { LoginAnswer = null };
+            var account = new Account { Repository = repository, PlayerRepository = new PlayerRepository("unused"), AutomaticLogin = true };
+
+            Account.LoginResult result = account.FirstLogin(false);
+
+            Assert.True(result.IsAuthenticated);
+            Assert.Equal("registered", result.Player.Token);
+        }
+
+        [Fact]
         public void EmailLoginShowsTheServiceRefusalAndAccountCreationOpensTheMap()
         {
             using (var game = new TestGame())
@@ -126,6 +139,20 @@ namespace MagicArrow.Tests
             Assert.Equal(5, board.GetLength(0));
             Assert.Equal(6, board.GetLength(1));
             Assert.All(board.Cast<Elemento>(), e => Assert.Contains(e.enMovementType, arrows.Select(a => a.enMovementType)));
+        }
+
+        [Fact]
+        public void ABoardScoresAllItsWalksAndACopyScoresTheSame()
+        {
+            // Two rows of left arrows: from each row's second cell the walk goes one cell on.
+            var left = new Elemento[2, 2];
+            foreach (int i in Enumerable.Range(0, 4))
+                left[i / 2, i % 2] = new Elemento(Tile.TileType.Left);
+
+            AGArena.TaxaDeMutacao = 0;
+            var parent = new Individuo(left);
+            Assert.Equal(2, parent.Aptidao);
+            Assert.Equal(2, new Individuo(parent.Genes).Aptidao);
         }
 
         [Fact]

@@ -107,8 +107,7 @@ namespace MagicArrow.AI
                 {
                     //Cria os filhos com cópia dos pais
                     individuosFilhos[0] = new Individuo(individuosPais[0].Genes);
-                    // Copies share the parent's Elemento objects, and the Individuo constructor
-                    // may mutate and rescore them.
+                    // Each copy scores cells of its own, so the parent's cells are not changed.
                     individuosFilhos[1] = new Individuo(individuosPais[1].Genes);
                 }
                 //Coloca os filhos da nova geração

@@ -55,13 +55,15 @@ namespace MagicArrow.AI
 
 
         /// <summary>
-        /// Keeps the given array as is; only when mutating does it build a new one, so the parent's
-        /// array is not changed.
+        /// Scores new cells of the given types, so the parent's array and cells are not changed.
         /// </summary>
         public Individuo(Elemento[,] pGenes)
         {
             //Guarda os genes do indivíduo [Cria um indivíduo inteiro]
-            this.Genes = pGenes;
+            this.Genes = new Elemento[pGenes.GetLength(0), pGenes.GetLength(1)];
+            for (int row = 0; row < pGenes.GetLength(0); row++)
+                for (int col = 0; col < pGenes.GetLength(1); col++)
+                    this.Genes[row, col] = new Elemento(pGenes[row, col].enMovementType);
 
             //Neste ponto, é realizado a mutação do indíviduo, mas esta mutação
             //é complexa e pode ser definida de diversas maneiras. No caso do exercício
@@ -69,8 +71,7 @@ namespace MagicArrow.AI
 
             if (rndIndividuo.NextDouble() <= AGArena.TaxaDeMutacao)
             {
-                // Copying into a new array protects shared arrays, but the cells other than the
-                // mutated one are still shared Elemento objects.
+                // The cells other than the mutated one are this individual's own, copied above.
                 Elemento[,] Elementos = new Elemento[this.Genes.GetLength(0), this.Genes.GetLength(1)];
 
                 //Selecionando a linha e a coluna da matrix para aplicar a mutação [Sorteio]
@@ -93,8 +94,7 @@ namespace MagicArrow.AI
                             Elementos[row,col] = Genes[row,col]; 
                         }
 
-                        // Resets every cell so GerarAptidao scores the whole board again, since
-                        // copied cells still carry the parent's flags.
+                        // Resets every cell so GerarAptidao scores the whole board.
                         Elementos[row, col].AptidaoContabilizada = false; ;
                         Elementos[row, col].Aptidao = 0; 
                     }
@@ -113,9 +113,9 @@ namespace MagicArrow.AI
         /// </summary>
         private void GerarAptidao()
         {
-            // Only the last uncounted start's path length survives, so Aptidao is that path length
-            // and not a total for the board.
+            // The path lengths of all uncounted starts are added up, a total for the board.
             int tmpAptidao = 0;           
+            int totalAptidao = 0;
 
             for (int row = 0; row < this.Genes.GetLength(0); row++)
             {                
@@ -135,12 +135,12 @@ namespace MagicArrow.AI
                         // replaced.
                         tmpAptidao += ProcurarElementoSeguinte(ref elementoTmp, row, col);
                         elementoTmp.Aptidao = tmpAptidao + 1;
+                        totalAptidao += tmpAptidao;
                     }
                 }
             }
 
-            // Boards whose cells were all already marked keep a fitness of 0.
-            this.Aptidao = tmpAptidao;
+            this.Aptidao = totalAptidao;
         }
 
 

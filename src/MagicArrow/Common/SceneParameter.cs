@@ -34,7 +34,7 @@ namespace MagicArrow.Common
             }
             else if (instance != this)
             {
-                Destroy(instance);
+                Destroy(gameObject);
             }
         }
 

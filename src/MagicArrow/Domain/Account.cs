@@ -72,7 +72,7 @@ namespace MagicArrow.Domain
                 Player.Repository = PlayerRepository;
                 Player.Token = result.Token;
 
-                if (!String.IsNullOrEmpty(result.Token))
+                if (String.IsNullOrEmpty(result.Token))
                     Player.AutoLoginFailed = true;
 
                 if (saveLocal)
@@ -118,15 +118,17 @@ namespace MagicArrow.Domain
             }
             else if (this.AutomaticLogin)
             {
-                // For automatic registration the nickname and the confirmation both reuse the
-                // derived password.
-                this.NickName = Password;
+                // For automatic registration the confirmation reuses the derived password; the
+                // nickname is a plain one, so that the password is not shown with it.
+                this.NickName = "Player";
                 this.PasswordConfirmation = Password;
                 RegisterAccountResult registerResult = this.RegisterAccount(saveLocal);
                 if (registerResult != null && registerResult.AccountRegistered)
                 {
                     // This Player carries only the token. When saveLocal is true, RegisterAccount
-                    // has already saved its own Player.
+                    // has already saved its own Player. A login that answered nothing gets a result.
+                    if (result == null)
+                        result = new LoginResult();
                     result.IsAuthenticated = true;
                     result.Player = new Player();
                     result.Player.Token = registerResult.Token;

@@ -239,8 +239,11 @@ namespace MagicArrow.Domain
             var playerData = Repository.LoadPlayer();
             Token = playerData.Token;
             var isResetGame = Repository.ResetGameExternalHistory(this);
-            PlayerLevels = null;
-            SavePlayerLocal();
+            if (isResetGame)
+            {
+                PlayerLevels = null;
+                SavePlayerLocal();
+            }
         }
 
         public void SavePlayerSettings()

@@ -27,10 +27,10 @@ namespace MagicArrow.Repository
 
             var www = MA.Common.APIUtilities.instance.Post(jsonRegister, string.Format("{0}{1}", Urlbase, "api/Account/Register"), 20);
             var isTimeOut = WaitEndResponse(ref www);
-            registerAccountResult = JsonUtilities.JsonDeserializeGeneric<Account.RegisterAccountResult>(www.text);
 
             if (string.IsNullOrEmpty(www.error) && !isTimeOut)
             {
+                registerAccountResult = JsonUtilities.JsonDeserializeGeneric<Account.RegisterAccountResult>(www.text);
                 registerAccountResult.AccountRegistered = true;
             }
             else

@@ -177,7 +177,7 @@ namespace MagicArrow.Repository
 
             var www = MA.Common.APIUtilities.instance.Post(jsonPlayerLevelSync, string.Format("{0}{1}", Urlbase, "api/Player/PlayerProgressSave"), 20);
 
-            
+            var isTimeOut = WaitEndResponse(ref www);
             if (www.isDone)
             {
                 var updatedPlayerInfo = JsonUtilities.JsonDeserializeGeneric<Player>(www.text);
@@ -195,7 +195,7 @@ namespace MagicArrow.Repository
                 PlayerLevelSync = null;
             }
 
-            return string.IsNullOrEmpty(www.error) ? true : false;
+            return string.IsNullOrEmpty(www.error) && !isTimeOut ? true : false;
         }
         /// <summary>
         /// Transforma List<PlayerLevel> em PlayerLevelsJSON

@@ -114,8 +114,8 @@ namespace MagicArrow.Presentation.View
         {
             FormSendEventArgs evtArgs = new FormSendEventArgs();
             evtArgs.AccountVM = new AccountVM();
-            evtArgs.AccountVM.Email = inputEmail.textComponent.text;
-            evtArgs.AccountVM.NickName = inputNickName.textComponent.text;
+            evtArgs.AccountVM.Email = inputEmail.text;
+            evtArgs.AccountVM.NickName = inputNickName.text;
             evtArgs.AccountVM.Password = inputPassword.text;
             evtArgs.AccountVM.PasswordConfirmation = inputPasswordConfirmation.text;
 

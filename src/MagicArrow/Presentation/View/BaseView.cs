@@ -131,12 +131,10 @@ namespace MagicArrow.Presentation.View
         protected void ShowAudioSettings()
         {
             GameObject prefab = Resources.Load("Modal/AudioSettings") as GameObject;
-            // Shares loadInstance with the loading modal, so HideLoading would destroy this one
-            // and an earlier loading modal is no longer tracked.
-            loadInstance = Instantiate(prefab, Vector3.zero, Quaternion.identity) as GameObject;
+            GameObject audioSettingsInstance = Instantiate(prefab, Vector3.zero, Quaternion.identity) as GameObject;
 
             //---callback---
-            var audioSettings = loadInstance.GetComponent<AudioSettings>();
+            var audioSettings = audioSettingsInstance.GetComponent<AudioSettings>();
             audioSettings.OnAudioSettingsSave += new System.EventHandler<AudioSettingsSaveEventArgs>(GameSettings_OnAudioSettingsSave);
         }
         /// <summary>

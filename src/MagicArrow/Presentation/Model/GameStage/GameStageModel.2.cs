@@ -587,11 +587,10 @@ namespace MagicArrow.Presentation.Model.GameStage
         private void StartSynchronization()
         {
             string persPath = Application.persistentDataPath;
-            if (thSyncHist == null)
-                thSyncHist = new System.Threading.Thread(() => { Sync(persPath); });
-            if (thSyncHist.IsAlive)
+            if (thSyncHist != null && thSyncHist.IsAlive)
                 thSyncHist.Abort();
 
+            thSyncHist = new System.Threading.Thread(() => { Sync(persPath); });
             thSyncHist.Start();
             Debug.Log("After sync: " + DateTime.Now);
         }

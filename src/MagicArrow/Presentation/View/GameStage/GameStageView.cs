@@ -342,7 +342,8 @@ namespace MagicArrow.Presentation.View.GameStage
             else if (Input.touchCount > 0)
             {
                 var touch = Input.GetTouch(Input.touchCount - 1);
-                position = touch.position;
+                if (touch.phase == TouchPhase.Ended)
+                    position = touch.position;
             }
 
             if (position.HasValue)

@@ -110,6 +110,7 @@ namespace MagicArrow.Presentation.View.GameStage
         public void StartTimer(int TotalTimeInSeconds)
 		{
             this.currentTime = TotalTimeInSeconds;
+            UpdateTimeText();
 			this.pause = true;
             StartCoroutine(TimerTick());
         }
