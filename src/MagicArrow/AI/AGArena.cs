@@ -41,7 +41,7 @@ namespace MagicArrow.AI
         public static Elemento[,] GerarPopulacao(Elemento[] ElementoTipos, int NumRows, int NumCols, int NumMaxGeracoes, int TamPop, bool Elitismo, bool EncontrouSolucao)
         {
             bool foundSolution = false;
-            int isInterator = 0;
+            int generation = 0;
 
             // Both rates are reset on every call, so values set beforehand are overwritten.
             TaxaDeCrossover = 0.6;  //=> Valores default...
@@ -55,10 +55,10 @@ namespace MagicArrow.AI
             Populacao pop = new Populacao(NumRows, NumCols, TamPop);
 
             // TemSolucao always returns false, so the loop runs for the full NumMaxGeracoes.
-            while (foundSolution == false && isInterator < NumMaxGeracoes)
+            while (foundSolution == false && generation < NumMaxGeracoes)
             {
 
-                isInterator++;
+                generation++;
 
                 //Regera a população...
                 pop = NovaGeracao(pop, Elitismo);

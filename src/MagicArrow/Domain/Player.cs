@@ -138,10 +138,10 @@ namespace MagicArrow.Domain
 
                 foreach (var voPlayerLevel in playerDataInternal.PlayerLevels.Where(vo => IdLevels.Contains(vo.IdLevel)))
                 {
-                    Level level1 = listLevels.Where(lv => lv.IdLevel == voPlayerLevel.IdLevel).FirstOrDefault();
-                    if (level1 != null)
+                    Level levelOnPage = listLevels.Where(lv => lv.IdLevel == voPlayerLevel.IdLevel).FirstOrDefault();
+                    if (levelOnPage != null)
                     {
-                        level1.PlayerLevel = voPlayerLevel;
+                        levelOnPage.PlayerLevel = voPlayerLevel;
                     }
                 }
 

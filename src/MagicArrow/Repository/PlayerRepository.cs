@@ -205,7 +205,7 @@ namespace MagicArrow.Repository
         private JSONObject GeneratePlayerLevelJson(IList<PlayerLevel> playerLevels)
         {
 
-            JSONObject playerLevelJons = new JSONObject(JSONObject.Type.ARRAY);
+            JSONObject playerLevelsJson = new JSONObject(JSONObject.Type.ARRAY);
             if (playerLevels != null && playerLevels.Any())
             {
                 foreach (var voPlayerLevel in playerLevels)
@@ -226,11 +226,11 @@ namespace MagicArrow.Repository
                     jsonPlayerLevel.AddField("NumberOfAttempts", voPlayerLevel.NumberOfAttempts);
                     jsonPlayerLevel.AddField("Score", voPlayerLevel.Score);
                     jsonPlayerLevel.AddField("PendingSynchronization", voPlayerLevel.PendingSynchronization);
-                    playerLevelJons.list.Add(jsonPlayerLevel);
+                    playerLevelsJson.list.Add(jsonPlayerLevel);
                 }
 
             }
-            return playerLevelJons;
+            return playerLevelsJson;
         }
 
 

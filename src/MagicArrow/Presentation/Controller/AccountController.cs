@@ -31,7 +31,7 @@ namespace MagicArrow.Presentation.Controller
         {
             var loginResult = Model.Login(e.AccountVM);
             e.AccountVM.IsAuthenticated = loginResult.IsAuthenticated;
-            e.AccountVM.ValidationMassages = loginResult.OperationResult.Messages;
+            e.AccountVM.ValidationMessages = loginResult.OperationResult.Messages;
         }
 
         /// <summary>
@@ -42,7 +42,7 @@ namespace MagicArrow.Presentation.Controller
         {
             var result = Model.RegisterAccount(e.AccountVM);
             e.AccountVM.AccountRegistered = result.AccountRegistered;
-            e.AccountVM.ValidationMassages = result.OperationResult.Messages;
+            e.AccountVM.ValidationMessages = result.OperationResult.Messages;
         }
     }
 }

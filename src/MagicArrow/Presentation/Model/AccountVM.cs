@@ -19,7 +19,7 @@ namespace MagicArrow.Presentation.Model
         public string PasswordConfirmation { get; set; }
         public string FacebookID { get; set; }
         public bool AccountRegistered { get; set; }
-        public IList<string> ValidationMassages { get; set; }
+        public IList<string> ValidationMessages { get; set; }
         public bool IsAuthenticated { get; set; }
     }
 }

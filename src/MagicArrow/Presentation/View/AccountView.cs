@@ -15,7 +15,7 @@ namespace MagicArrow.Presentation.View
     public class LoginEventArgs : EventArgs
     {
         public AccountVM AccountVM { get; set; }
-        public IList<string> validationMassages { get; set; }
+        public IList<string> validationMessages { get; set; }
     }
     public class AccountView : BaseView
     {
@@ -59,7 +59,7 @@ namespace MagicArrow.Presentation.View
             evtArgs.AccountVM.Password = inputLoginPwd.text;
 
             // Handlers run synchronously and report back through IsAuthenticated and
-            // ValidationMassages on this same AccountVM.
+            // ValidationMessages on this same AccountVM.
             onLogin(this, evtArgs);
 
             if (evtArgs.AccountVM.IsAuthenticated)
@@ -68,7 +68,7 @@ namespace MagicArrow.Presentation.View
             }
             else
             {
-                ShowMessages(evtArgs.AccountVM.ValidationMassages);
+                ShowMessages(evtArgs.AccountVM.ValidationMessages);
             }
         }
 
@@ -128,7 +128,7 @@ namespace MagicArrow.Presentation.View
             }
             else
             {
-                ShowMessages(evtArgs.AccountVM.ValidationMassages);
+                ShowMessages(evtArgs.AccountVM.ValidationMessages);
             }
         }
         
@@ -147,10 +147,10 @@ namespace MagicArrow.Presentation.View
         /// Each message gets a dash on its own line: two messages give "-A\n-B", and an empty list
         /// shows a lone dash.
         /// </summary>
-        void ShowMessages(IList<string> validationMassages)
+        void ShowMessages(IList<string> validationMessages)
         {
             this.PanelModalMessages.SetActive(true);
-            this.txtModalMessages.text = "-" + string.Join("\n-", validationMassages.ToArray<string>());
+            this.txtModalMessages.text = "-" + string.Join("\n-", validationMessages.ToArray<string>());
         }
     }
 }

@@ -93,11 +93,11 @@ namespace MagicArrow.Presentation.View
 		{
 			// Waits about 5 seconds at most: the sixth check pushes the counter past 5, and an ad
 			// still not ready is skipped.
-			int MaxSeconds = 0;
+			int secondsWaited = 0;
 			while (!Advertisement.IsReady())
 			{
-				MaxSeconds++;
-				if (MaxSeconds > 5)
+				secondsWaited++;
+				if (secondsWaited > 5)
 					break; //'break' despise Ad..
 
 				yield return new WaitForSeconds(1);

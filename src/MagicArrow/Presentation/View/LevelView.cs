@@ -136,8 +136,8 @@ namespace MagicArrow.Presentation.View
 
         protected void ShowGameSettings()
         {
-            GameObject prefabcs = Resources.Load("Modal/GameSettings") as GameObject;
-            GameObject modal = Instantiate<GameObject>(prefabcs);
+            GameObject prefab = Resources.Load("Modal/GameSettings") as GameObject;
+            GameObject modal = Instantiate<GameObject>(prefab);
             GameSettings gameSettings = modal.GetComponent<GameSettings>();
             gameSettings.buttonRestartGamePlay.onClick.AddListener(() => SettingRestartGamePlay_Click());
             gameSettings.buttonAudioSettings.onClick.AddListener(() => ShowAudioSettings());
@@ -169,13 +169,13 @@ namespace MagicArrow.Presentation.View
         /// Pages are limited to 1 through 4; a step out of range does nothing and keeps the stored
         /// page.
         /// </summary>
-        private void NavigatePage(int seed)
+        private void NavigatePage(int step)
         {
             int currentPageIndex = 1;
             if (SceneParameter.instance.Contains("PageIndexSelected"))
                 currentPageIndex = (int)SceneParameter.instance.GetValue("PageIndexSelected");
 
-            currentPageIndex += seed;
+            currentPageIndex += step;
             if (currentPageIndex >= 1 && currentPageIndex <= 4)
             {
                 SceneParameter.instance.Add("PageIndexSelected", currentPageIndex);

@@ -136,8 +136,8 @@ namespace MagicArrow.Presentation.View.GameStage
             EnablePlayerTurn(false);
             ChallengeView.PauseTimeCountage(true);
 
-            GameObject prefabcs = Resources.Load("Modal/GameMenu") as GameObject;
-            this.gameMenuInstance = Instantiate(prefabcs, Vector3.zero, Quaternion.identity) as GameObject;
+            GameObject prefab = Resources.Load("Modal/GameMenu") as GameObject;
+            this.gameMenuInstance = Instantiate(prefab, Vector3.zero, Quaternion.identity) as GameObject;
             this.gameMenuInstance.transform.SetParent(this.transform);
 
             GameMenuModal gm = this.gameMenuInstance.GetComponent<GameMenuModal>();
