@@ -60,7 +60,7 @@ namespace MagicArrow.Presentation.Model
             }
 
             currentQtyGameStagePlayed += 1;
-            showAds = (currentQtyGameStagePlayed >= 3);
+            showAds = (currentQtyGameStagePlayed >= GlobalSettings.EnableAdsAfterPlayed);
 
             if (showAds)
             {

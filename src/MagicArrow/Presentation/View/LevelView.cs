@@ -176,7 +176,7 @@ namespace MagicArrow.Presentation.View
                 currentPageIndex = (int)SceneParameter.instance.GetValue("PageIndexSelected");
 
             currentPageIndex += step;
-            if (currentPageIndex >= 1 && currentPageIndex <= 4)
+            if (currentPageIndex >= 1 && currentPageIndex <= GlobalSettings.MaxPage)
             {
                 SceneParameter.instance.Add("PageIndexSelected", currentPageIndex);
                 LoadLevelPaginated();
