@@ -95,7 +95,7 @@ namespace MagicArrow.AI
                         }
 
                         // Resets every cell so GerarAptidao scores the whole board.
-                        Elementos[row, col].AptidaoContabilizada = false; ;
+                        Elementos[row, col].AptidaoContabilizada = false;
                         Elementos[row, col].Aptidao = 0; 
                     }
                 }

@@ -96,9 +96,7 @@ namespace MagicArrow.AI
         {
             // Never reports a solution whatever the argument, so callers stop only on their
             // generation limit.
-            bool Tem=false;
-
-            return Tem;
+            return false;
         }
 
         /// <summary>
@@ -117,12 +115,8 @@ namespace MagicArrow.AI
         /// <returns></returns>
         public int GetNumIndividuos()
         {
-            int NumIndividuos = 0;
-
             // Counts the filled slots, not the array size.
-            NumIndividuos = this.Individuos.Where(w => w != null).Count();
-
-            return NumIndividuos;
+            return this.Individuos.Where(w => w != null).Count();
         }
 
     }

@@ -261,8 +261,7 @@ namespace MagicArrow.Domain
             {
                 throw new ArgumentNullException("Repository is null");
             }
-            Player player = Repository.LoadPlayerSettings();
-            return player;
+            return Repository.LoadPlayerSettings();
         }
     }
 }

@@ -142,7 +142,7 @@ namespace MagicArrow.Repository
         public bool ExistsPlayerConnected()
         {
             var player = this.LoadPlayer();
-            return player == null ? false : true;
+            return player != null;
         }
         /// <summary>
         /// Reset game remote for player
@@ -159,7 +159,7 @@ namespace MagicArrow.Repository
             var isTimeOut = WaitEndResponse(ref www);
             if (!isTimeOut)
             {
-                isResetted = string.IsNullOrEmpty(www.error) ? true : false;
+                isResetted = string.IsNullOrEmpty(www.error);
             }
             return isResetted;
         }
@@ -195,7 +195,7 @@ namespace MagicArrow.Repository
                 PlayerLevelSync = null;
             }
 
-            return string.IsNullOrEmpty(www.error) && !isTimeOut ? true : false;
+            return string.IsNullOrEmpty(www.error) && !isTimeOut;
         }
         /// <summary>
         /// Transforma List<PlayerLevel> em PlayerLevelsJSON

@@ -32,8 +32,7 @@ namespace MagicArrow.Presentation.Controller
         /// </summary>
         void View_OnCheckUpload(object sender, View.CheckUploadEventArgs e)
         {
-            bool IsSynchronized = BaseModel.CheckSynchronization();
-            e.IsSynchronized = IsSynchronized;
+            e.IsSynchronized = BaseModel.CheckSynchronization();
         }
     }
 }

@@ -38,8 +38,7 @@ namespace MagicArrow.Presentation.Model
             var account = MapVMToDomain(accountVM);
             account.Repository = new AccountRepository();
             account.PlayerRepository = new PlayerRepository();
-            var result = account.RegisterAccount();
-            return result;
+            return account.RegisterAccount();
         }
 
         /// <summary>
@@ -47,7 +46,7 @@ namespace MagicArrow.Presentation.Model
         /// </summary>
         public Domain.Account.LoginResult Login(AccountVM accountVM)
         {            
-            var loginResult = new Domain.Account
+            return new Domain.Account
             {
                 Email = accountVM.Email,
                 Password = accountVM.Password,
@@ -55,8 +54,6 @@ namespace MagicArrow.Presentation.Model
                 Repository = new AccountRepository(),
                 PlayerRepository = new PlayerRepository()
             }.FirstLogin();
-
-            return loginResult;
         }
     }
 }

@@ -25,8 +25,7 @@ namespace MagicArrow.Presentation.Model
                 AccountRepository = new AccountRepository()
             };
 
-            bool IsSynchronized = player.SynchronizePlayerHistoric();
-            return IsSynchronized;
+            return player.SynchronizePlayerHistoric();
         }
 
         /// <summary>

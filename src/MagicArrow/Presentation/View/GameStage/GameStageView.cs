@@ -264,7 +264,7 @@ namespace MagicArrow.Presentation.View.GameStage
         {
             GameObject obj = Instantiate<GameObject>(prefab);
             obj.transform.SetParent(panelBody.transform, false);
-            obj.transform.localPosition = panelBody.transform.worldToLocalMatrix.MultiplyVector((Vector3)boardGridItemPosition.vecPosition);
+            obj.transform.localPosition = panelBody.transform.worldToLocalMatrix.MultiplyVector(boardGridItemPosition.vecPosition);
             obj.transform.localScale = Vector3.one * 2;
             Tile tile = obj.GetComponent<Tile>();
             tile.SetGridPosition(boardGridItemPosition);
