@@ -12,7 +12,7 @@ using Xunit;
 namespace MagicArrow.Tests
 {
     /// <summary>
-    /// The rules, branches and error paths that the jobs rest on.
+    /// The rules, branches and error paths that the game rests on.
     /// </summary>
     public class RuleTests
     {

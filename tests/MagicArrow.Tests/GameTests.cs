@@ -9,9 +9,10 @@ using Xunit;
 namespace MagicArrow.Tests
 {
     /// <summary>
-    /// Each job of the game, from the host's commands, through the scenes as the host builds them.
+    /// What the game does for its player, from the host's commands, through the scenes as the host
+    /// builds them.
     /// </summary>
-    public class JobTests
+    public class GameTests
     {
         [Fact]
         public void HomeAppliesSavedSettingsShowsContinueAndSavesMute()
