@@ -35,10 +35,10 @@ namespace MagicArrow.AI
 
         /// <summary>
         /// Returns the genes of the best board after NumMaxGeracoes generations; with zero
-        /// generations it returns an unsorted board from the first population. EncontrouSolucao is
+        /// generations it returns an unsorted board from the first population. Imprimir is
         /// not read.
         /// </summary>
-        public static Elemento[,] GerarPopulacao(Elemento[] ElementoTipos, int NumRows, int NumCols, int NumMaxGeracoes, int TamPop, bool Elitismo, bool EncontrouSolucao)
+        public static Elemento[,] GerarPopulacao(Elemento[] ElementoTipos, int NumRows, int NumCols, int NumMaxGeracoes, int TamPop, bool Elitismo, bool Imprimir)
         {
             bool foundSolution = false;
             int generation = 0;

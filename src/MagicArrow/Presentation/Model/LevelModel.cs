@@ -20,11 +20,11 @@ namespace MagicArrow.Presentation.Model
         public void LoadLevels(LevelVM levelVM)
         {
             PlayerRepository repository = new PlayerRepository();
-            Player playerBusinness = new Player();
-            playerBusinness.Repository = repository;
+            Player playerBusiness = new Player();
+            playerBusiness.Repository = repository;
 
             // Fills InitialRow and FinalRow of the given view model as well as its Levels.
-            IList<Domain.Level> levels = playerBusinness.LoadLevelsAndPlayerLevelStatistics(levelVM.PageIndex, out levelVM.InitialRow, out levelVM.FinalRow);
+            IList<Domain.Level> levels = playerBusiness.LoadLevelsAndPlayerLevelStatistics(levelVM.PageIndex, out levelVM.InitialRow, out levelVM.FinalRow);
             levelVM.Levels = levels;
         }
 

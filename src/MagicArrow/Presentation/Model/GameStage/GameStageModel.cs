@@ -569,10 +569,10 @@ namespace MagicArrow.Presentation.Model.GameStage
         private void Won()
         {
             IPlayerRepository repository = new PlayerRepository();
-            Player playerBusinness = new Player();
-            playerBusinness.Repository = repository;
+            Player playerBusiness = new Player();
+            playerBusiness.Repository = repository;
 
-            playerBusinness.SavePlayerLevelStats(LevelSettings);
+            playerBusiness.SavePlayerLevelStats(LevelSettings);
 
             var eventArgs = new HeroWonEventArgs()
             {
@@ -597,9 +597,9 @@ namespace MagicArrow.Presentation.Model.GameStage
 
         public void Sync(string persistentDataPath)
         {
-            MagicArrow.Domain.Player playerBusinness = new Player();
-            playerBusinness.Repository = new PlayerRepository(persistentDataPath);
-            playerBusinness.AccountRepository = new AccountRepository();
+            MagicArrow.Domain.Player playerBusiness = new Player();
+            playerBusiness.Repository = new PlayerRepository(persistentDataPath);
+            playerBusiness.AccountRepository = new AccountRepository();
 
             // Keeps retrying until synchronization succeeds; the flag is read from a shared
             // SceneParameter instance, not from a local.
@@ -607,7 +607,7 @@ namespace MagicArrow.Presentation.Model.GameStage
             {
                 if (!SceneParameter.instance.PlayerHistoricSynchronized)
                 {
-                    SceneParameter.instance.PlayerHistoricSynchronized = playerBusinness.SynchronizePlayerHistoric();
+                    SceneParameter.instance.PlayerHistoricSynchronized = playerBusiness.SynchronizePlayerHistoric();
                     if (SceneParameter.instance.PlayerHistoricSynchronized)
                         System.Threading.Thread.Sleep(1000 * 60 * 3);//aguarda 3 minutos para rodar novamente
                 }
